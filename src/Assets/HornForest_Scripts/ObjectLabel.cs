@@ -93,6 +93,7 @@ public class ObjectLabel : MonoBehaviour
 			++ColorIndex;
 		if (ColorIndex == Colors.Length)
 			ColorIndex = 0;
+		GetComponent<GUIText> ().color = Colors[ColorIndex];
 	}
 	
 

@@ -199,7 +199,7 @@ public class Player : MonoBehaviour {
 				{
 					jumping = true;
 					AudioSource.PlayClipAtPoint(jumpSound, transform.position);
-					transform.Translate(new Vector3(0,-jumpValue,0) * Time.deltaTime);
+					transform.Translate(new Vector3(0,jumpValue,0) * Time.deltaTime);
 				}
 				if ((Input.GetAxis("Mouse X") < 0 && !isTouching) || turnLeft)
 				{
@@ -215,7 +215,7 @@ public class Player : MonoBehaviour {
 			{
 				jumpValue += gravity;
 				
-				transform.Translate(new Vector3(0,-jumpValue,0) * Time.deltaTime);
+				transform.Translate(new Vector3(0,jumpValue,0) * Time.deltaTime);
 				
 				if(posY < 1f)
 				{
