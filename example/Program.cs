@@ -11,9 +11,12 @@ int frame = 0;
 for (string line; (line = Console.ReadLine()) != null; )
 {
 	List<string> words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList();
-	int count = words.Count > 0 && int.TryParse(words[0], out int n) ? n : 1;
-	if (words.Count > 0 && words[0] == count.ToString())
+	int count = 1;
+	if (words.Count > 0 && int.TryParse(words[0], out int n))
+	{
+		count = n;
 		words.RemoveAt(0);
+	}
 	Input.buttons.Clear();
 	Input.axes.Clear();
 	Input.mouseButton = words.Remove("click");

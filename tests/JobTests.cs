@@ -49,6 +49,12 @@ public class JobTests
 		}
 	}
 
+	static void Tap(float x, float y)
+	{
+		Finger(x, y, TouchPhase.Began);
+		Finger(x, y, TouchPhase.Ended);
+	}
+
 	static int Count(string name)
 	{
 		return Engine.scene.Count(g => g.name == name);
@@ -102,7 +108,7 @@ public class JobTests
 		Frames(60);
 		AssertAtRest();
 		Hold(20, "forward", "Sprint");
-		Assert.True(player.transform.position.z - walked.z > 1.5f * (walked.z));
+		Assert.True(player.transform.position.z - walked.z > 1.5f * walked.z);
 		int energy = player.SprintEnergy;
 		Assert.True(energy < 1000);
 		Frames(100);
@@ -233,10 +239,8 @@ public class JobTests
 	public void TouchPadMovesTurnsJumpsAndFires()
 	{
 		Build(true);
-		Finger(640, 600, TouchPhase.Began);
-		Finger(640, 600, TouchPhase.Ended);
-		Finger(140, 220, TouchPhase.Began);
-		Finger(140, 220, TouchPhase.Stationary, 20);
+		Tap(640, 600);
+		Finger(140, 220, TouchPhase.Began, 21);
 		Assert.True(player.transform.position.z > 2f);
 		Finger(140, 220, TouchPhase.Ended);
 		Frames(60);
@@ -248,8 +252,7 @@ public class JobTests
 		Finger(1180, 160, TouchPhase.Began, 3);
 		Assert.True(player.transform.position.y > 1f);
 		Finger(1180, 160, TouchPhase.Ended);
-		Finger(640, 600, TouchPhase.Began);
-		Finger(640, 600, TouchPhase.Ended);
+		Tap(640, 600);
 		Assert.Equal(29, player.Ammo);
 		Assert.Equal(1, Count("Bullet Sphere(Clone)"));
 	}
@@ -365,8 +368,7 @@ public class JobTests
 	public void RestartReleasesHeldPadButtons()
 	{
 		Build(true);
-		Finger(640, 600, TouchPhase.Began);
-		Finger(640, 600, TouchPhase.Ended);
+		Tap(640, 600);
 		Finger(140, 220, TouchPhase.Began);
 		Finger(640, 400, TouchPhase.Moved);
 		Finger(640, 400, TouchPhase.Ended);

@@ -76,16 +76,14 @@ namespace UnityEngine
 			return (Object)map[original];
 		}
 
-		public static void Destroy(Object obj)
+		public static void Destroy(GameObject obj)
 		{
-			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-			if (go)
-				Engine.toDestroy.Add(go);
+			if (obj)
+				Engine.toDestroy.Add(obj);
 		}
 
-		public static void DestroyImmediate(Object obj)
+		public static void DestroyImmediate(GameObject go)
 		{
-			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
 			if (!go)
 				return;
 			Engine.scene.Remove(go);
