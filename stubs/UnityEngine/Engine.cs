@@ -65,6 +65,12 @@ namespace UnityEngine
 			}
 		}
 
+		static void Broadcast(string message)
+		{
+			foreach (MonoBehaviour b in Behaviours().FindAll(b => b.started))
+				Message(b, message);
+		}
+
 		internal static void Send(GameObject g, string message, params object[] args)
 		{
 			foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList())
@@ -83,11 +89,9 @@ namespace UnityEngine
 					Message(b, "Start");
 				}
 			}
-			foreach (MonoBehaviour b in Behaviours().FindAll(b => b.started))
-				Message(b, "FixedUpdate");
+			Broadcast("FixedUpdate");
 			Physics.Step();
-			foreach (MonoBehaviour b in Behaviours().FindAll(b => b.started))
-				Message(b, "Update");
+			Broadcast("Update");
 			invokes.RemoveAll(c => !c.target);
 			foreach (Call call in invokes.FindAll(c => c.at <= Time.time + 0.001f))
 			{
@@ -112,8 +116,7 @@ namespace UnityEngine
 			if (over)
 				Send(over, "OnMouseOver");
 			labels.Clear();
-			foreach (MonoBehaviour b in Behaviours().FindAll(b => b.started))
-				Message(b, "OnGUI");
+			Broadcast("OnGUI");
 			foreach (GameObject g in toDestroy.ToList())
 				Object.DestroyImmediate(g);
 			toDestroy.Clear();
