@@ -240,15 +240,39 @@ public class JobTests
 	{
 		Build(true);
 		Tap(640, 600);
-		Finger(140, 220, TouchPhase.Began, 21);
+		// Fingers that land beside a button and slide onto it before any button was pressed.
+		Finger(140, 160, TouchPhase.Began);
+		Finger(140, 220, TouchPhase.Moved, 21);
 		Assert.True(player.transform.position.z > 2f);
 		Finger(140, 220, TouchPhase.Ended);
+		Frames(60);
+		AssertAtRest();
+		Finger(1040, 200, TouchPhase.Began);
+		Finger(1040, 160, TouchPhase.Moved);
+		Finger(1040, 160, TouchPhase.Ended);
+		Finger(1140, 200, TouchPhase.Began);
+		Finger(1180, 160, TouchPhase.Moved);
+		Finger(1180, 160, TouchPhase.Ended);
+		Assert.DoesNotContain("Exception", console.ToString());
+		// Off a move button and back onto it.
+		float z = player.transform.position.z;
+		Finger(140, 220, TouchPhase.Began, 5);
+		Finger(140, 160, TouchPhase.Moved, 40);
+		for (int i = 0; i < 21; i++)
+			Finger(140, 221 + i % 2, TouchPhase.Moved);
+		Assert.True(player.transform.position.z > z + 2f);
+		Finger(140, 221, TouchPhase.Ended);
 		Frames(60);
 		AssertAtRest();
 		Finger(1040, 160, TouchPhase.Began);
 		Finger(1100, 160, TouchPhase.Moved, 10);
 		Finger(1100, 160, TouchPhase.Ended);
 		Assert.True((player.transform.rotation * Vector3.forward).x > 0.5f);
+		// Off the turn button before any jump.
+		Finger(1040, 160, TouchPhase.Began);
+		Finger(1040, 200, TouchPhase.Moved);
+		Finger(1040, 200, TouchPhase.Ended);
+		Assert.DoesNotContain("Exception", console.ToString());
 		Finger(1180, 160, TouchPhase.Began, 3);
 		Assert.True(player.transform.position.y > 1f);
 		Finger(1180, 160, TouchPhase.Ended);
@@ -274,6 +298,16 @@ public class JobTests
 		Assert.Equal(jump.normalColor, label.color);
 		Assert.Equal(jump.SpriteNormalColor, jump.myRenderer.color);
 		Assert.False(jump.isPressedDown);
+		// A click-style button is pressed by a click, not by the pointer over it.
+		jump.clickStyle = true;
+		Input.mousePosition = new Vector3(1180f, 160f, 0f);
+		Frames(2);
+		Assert.Equal(jump.normalColor, label.color);
+		Assert.False(jump.isPressedDown);
+		Input.mouseButton = true;
+		Engine.Frame();
+		Assert.Equal(jump.hoverColor, label.color);
+		Assert.True(jump.isPressedDown);
 	}
 
 	[Fact]
@@ -377,5 +411,10 @@ public class JobTests
 		Caught();
 		Finger(640, 600, TouchPhase.Began);
 		Assert.False(forward.isPressedDown);
+		// A finger that restarts the game on a move button and stays there walks.
+		Frames(20);
+		Caught();
+		Finger(140, 220, TouchPhase.Began, 21);
+		Assert.True(player.transform.position.z > 1f);
 	}
 }

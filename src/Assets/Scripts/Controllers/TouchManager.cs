@@ -110,11 +110,14 @@ public class TouchManager : MonoBehaviour
                                 moveButtons[hit.collider.gameObject.GetComponent<MenuButton>().buttonNum].GetComponent<TouchInput>().startedMoving = true;
                             }
 
-                            currentMoveButton[buttonIndex].GetComponent<MenuButton>().isPressedDown = false;
-
-                            if (currentMoveButton[buttonIndex].GetComponent<MenuButton>().myRenderer != null)
+                            if (currentMoveButton[buttonIndex] != null && currentMoveButton[buttonIndex] != hit.collider.gameObject)
                             {
-                                currentMoveButton[buttonIndex].GetComponent<MenuButton>().myRenderer.color = currentMoveButton[buttonIndex].GetComponent<MenuButton>().SpriteNormalColor;
+                                currentMoveButton[buttonIndex].GetComponent<MenuButton>().isPressedDown = false;
+
+                                if (currentMoveButton[buttonIndex].GetComponent<MenuButton>().myRenderer != null)
+                                {
+                                    currentMoveButton[buttonIndex].GetComponent<MenuButton>().myRenderer.color = currentMoveButton[buttonIndex].GetComponent<MenuButton>().SpriteNormalColor;
+                                }
                             }
 
                             currentMoveButton[hit.collider.gameObject.GetComponent<MenuButton>().buttonNum] = hit.collider.gameObject;
@@ -144,10 +147,13 @@ public class TouchManager : MonoBehaviour
                                 moveButtons[hit.collider.gameObject.GetComponent<MenuButton>().buttonNum].GetComponent<TouchInput>().startedMoving = true;
                             }
 
-                            currentMoveButton[buttonIndex].GetComponent<MenuButton>().isPressedDown = false;
-                            if (currentMoveButton[buttonIndex].GetComponent<MenuButton>().myRenderer != null)
+                            if (currentMoveButton[buttonIndex] != null && currentMoveButton[buttonIndex] != hit.collider.gameObject)
                             {
-                                currentMoveButton[buttonIndex].GetComponent<MenuButton>().myRenderer.color = currentMoveButton[buttonIndex].GetComponent<MenuButton>().SpriteNormalColor;
+                                currentMoveButton[buttonIndex].GetComponent<MenuButton>().isPressedDown = false;
+                                if (currentMoveButton[buttonIndex].GetComponent<MenuButton>().myRenderer != null)
+                                {
+                                    currentMoveButton[buttonIndex].GetComponent<MenuButton>().myRenderer.color = currentMoveButton[buttonIndex].GetComponent<MenuButton>().SpriteNormalColor;
+                                }
                             }
 
                             currentMoveButton[hit.collider.gameObject.GetComponent<MenuButton>().buttonNum] = hit.collider.gameObject;
@@ -255,7 +261,7 @@ public class TouchManager : MonoBehaviour
                     //jump release
                     if (jumpButton != null)
                     {
-                        if (t.phase == TouchPhase.Ended && hit.collider.tag == "Jump Button" && currentJumpButton.tag == "Jump Button")
+                        if (t.phase == TouchPhase.Ended && hit.collider.tag == "Jump Button" && currentJumpButton != null && currentJumpButton.tag == "Jump Button")
                         {
                             AudioSource.PlayClipAtPoint(clickSound, transform.position);
                             jumpButton.GetComponent<MenuButton>().isPressedDown = false;
@@ -274,7 +280,7 @@ public class TouchManager : MonoBehaviour
                     //turn drag
                     if (turnButton != null)
                     {
-                        if (t.phase == TouchPhase.Moved && hit.collider.tag == "Turn Button" && currentTurnButton.tag == "Turn Button")
+                        if (t.phase == TouchPhase.Moved && hit.collider.tag == "Turn Button" && currentTurnButton != null && currentTurnButton.tag == "Turn Button")
                         {
                             turnButton.GetComponent<TouchInput>().myTouch = t;
                         }
@@ -295,7 +301,7 @@ public class TouchManager : MonoBehaviour
                             }
                         }
 
-                        if (currentJumpButton.GetComponent<MenuButton>().isPressedDown == true)
+                        if (currentJumpButton != null && currentJumpButton.GetComponent<MenuButton>().isPressedDown == true)
                         {
                             currentJumpButton.GetComponent<MenuButton>().isPressedDown = false;
                             currentJumpButton.GetComponent<TouchInput>().startTouchPos = new Vector2(0, 0);
@@ -314,7 +320,7 @@ public class TouchManager : MonoBehaviour
                     if (t.phase == TouchPhase.Ended && hit.collider != null && hit.collider.tag == "Turn Button")
                     {
                         AudioSource.PlayClipAtPoint(clickSound, transform.position);
-                        if (currentTurnButton.tag == "Turn Button")
+                        if (currentTurnButton != null && currentTurnButton.tag == "Turn Button")
                         {
                             turnButton.GetComponent<MenuButton>().isPressedDown = false;
                             turnButton.GetComponent<TouchInput>().startTouchPos = new Vector2(0, 0);

@@ -28,6 +28,7 @@ public class Player : MonoBehaviour {
 	bool sprintRecover;
 	
 	bool jumping;
+	bool jumpPressed;
 	
 	public bool isDead;
 	
@@ -98,6 +99,14 @@ public class Player : MonoBehaviour {
 		maxSprintEnergy = SprintEnergy;
 	}
 	
+	void Update()
+	{
+		if(started && Input.GetButtonDown("Jump"))
+		{
+			jumpPressed = true;
+		}
+	}
+	
 	void FixedUpdate()
 	{
 		if(started)
@@ -109,7 +118,8 @@ public class Player : MonoBehaviour {
 				moveBackward = Input.GetButton("Backward");
 				moveLeft = Input.GetButton("Left");
 
-				jump = Input.GetButtonDown("Jump");
+				jump = jumpPressed;
+				jumpPressed = false;
 				isSprinting = Input.GetButton("Sprint");
 				isShooting = Input.GetButton("Fire1");
 			}

@@ -98,8 +98,11 @@ public class MenuButton : MonoBehaviour {
                 textObject.GetComponent<GUIText>().color = new Color(hoverColor.r, hoverColor.g, hoverColor.b);
             }
             isOver = true;
-            textObject.GetComponent<GUIText>().color = new Color(hoverColor.r, hoverColor.g, hoverColor.b);
-            isPressedDown = true;
+            if (!clickStyle)
+            {
+                textObject.GetComponent<GUIText>().color = new Color(hoverColor.r, hoverColor.g, hoverColor.b);
+                isPressedDown = true;
+            }
             if (myRenderer != null)
             {
                 myRenderer.color = SpriteHoverColor;
