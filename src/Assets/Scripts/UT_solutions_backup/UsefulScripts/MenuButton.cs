@@ -96,13 +96,9 @@ public class MenuButton : MonoBehaviour {
             if (!clickStyle)
             {
                 textObject.GetComponent<GUIText>().color = new Color(hoverColor.r, hoverColor.g, hoverColor.b);
-            }
-            isOver = true;
-            if (!clickStyle)
-            {
-                textObject.GetComponent<GUIText>().color = new Color(hoverColor.r, hoverColor.g, hoverColor.b);
                 isPressedDown = true;
             }
+            isOver = true;
             if (myRenderer != null)
             {
                 myRenderer.color = SpriteHoverColor;
