@@ -46,7 +46,7 @@ public class TouchManager : MonoBehaviour
     private void Update()
     {
         if(checkLeft)
-        manangeLeftTouches();
+        manageLeftTouches();
 
         if(checkRight)
         manageRightTouches();
@@ -54,7 +54,7 @@ public class TouchManager : MonoBehaviour
         makeShots();
     }
 
-    private void manangeLeftTouches()
+    private void manageLeftTouches()
     {
         if (Input.touchCount > 0)
         {

@@ -48,7 +48,7 @@ public class MenuButton : MonoBehaviour {
 	{
 		if(willTouch)
 		{
-			manangeTouches();
+			manageTouches();
 		}
 
         if (clickStyle && textObject != null && !isPressedDown)
@@ -148,7 +148,7 @@ public class MenuButton : MonoBehaviour {
 		}
 	}
 	
-	void manangeTouches()
+	void manageTouches()
 	{
 		
 	}
