@@ -43,8 +43,8 @@ public class Bullet : MonoBehaviour {
 			PlayerComponent = PlayerSphere.GetComponent<Player>();
 			PlayerComponent.KubesKilled++;
 			
-			GameObject esSelf = GameObject.Find("DieSound");
-			esSelf.audio.Play();
+			GameObject dieSound = GameObject.Find("DieSound");
+			dieSound.audio.Play();
 			
 			Destroy(gameObject);
 			Debug.Log("collision has happened");
