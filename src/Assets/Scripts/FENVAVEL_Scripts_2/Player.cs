@@ -289,17 +289,17 @@ public class Player : MonoBehaviour {
 		}
 	}
 	
-	void OnTriggerEnter(Collider AmmoObj)
+	void OnTriggerEnter(Collider other)
 	{
-		if(AmmoObj.name == "AmmoPowerUp")
+		if(other.name == "AmmoPowerUp")
 		{
-			AmmoObj.gameObject.transform.position = new Vector3(AmmoObj.gameObject.transform.position.x, -20f, AmmoObj.gameObject.transform.position.z);
+			other.gameObject.transform.position = new Vector3(other.gameObject.transform.position.x, -20f, other.gameObject.transform.position.z);
 			
-			AudioSource.PlayClipAtPoint(AmmoObj.GetComponent<AmmoPowerUp>().grabSound, transform.position);
+			AudioSource.PlayClipAtPoint(other.GetComponent<AmmoPowerUp>().grabSound, transform.position);
 			
 			Ammo += 30;
 		}
-		if(AmmoObj.name == "Killer Kube(Clone)")
+		if(other.name == "Killer Kube(Clone)")
 		{
 			isDead = true;
 			GetComponent<MeshRenderer>().enabled = false;
