@@ -62,7 +62,6 @@ public class KubeGeneratorScript : MonoBehaviour {
 			
 			if (i == 49)
 			{
-				startingKubes = startingKubes;
 				i = 0;
 				Debug.Log("Kubes Looped");
 			}
